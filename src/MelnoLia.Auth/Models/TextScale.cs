@@ -1,0 +1,3 @@
+namespace MelnoLia.Auth.Models;
+
+public enum TextScale { Small, Medium, Large, ExtraLarge }
