@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.Json;
 using Bunit;
 using MelnoLia.Accessibility.Components;
@@ -38,5 +39,18 @@ public class AccessibilitySettingsPanelTests : HostContext
         Assert.Equal((TextScale.Large, ColorBlindPalette.Protanopia), (Put[1].TextScale, Put[1].ColorBlindPalette));
         Assert.Equal((TextScale.Large, ColorBlindPalette.Protanopia), (Cached[1].TextScale, Cached[1].ColorBlindPalette));
         Assert.Empty(cut.FindAll(".a11y-error"));
+    }
+
+    [Fact]
+    public void AFailedSaveStillAppliesAndCachesTheChange()
+    {
+        Server.PutStatus = HttpStatusCode.InternalServerError;
+        var cut = Render<AccessibilitySettingsPanel>();
+
+        cut.FindAll("button").Single(b => b.TextContent == "XL").Click();
+
+        cut.WaitForAssertion(() => cut.Find(".a11y-error[role=alert]"));
+        Assert.Equal("xl", Applied.Last()["data-a11y-text"]);
+        Assert.Equal(TextScale.ExtraLarge, Assert.Single(Cached).TextScale);
     }
 }

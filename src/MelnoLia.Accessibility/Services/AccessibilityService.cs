@@ -50,10 +50,10 @@ public class AccessibilityService : IAccessibilityService
     public async Task SaveAsync(AccessibilitySettings settings)
     {
         Current = settings;
-        await _store.WriteRemoteAsync(settings);
         await _store.WriteCacheAsync(settings);
         await SafeApplyAsync(settings);
         OnChanged?.Invoke();
+        await _store.WriteRemoteAsync(settings);
     }
 
     private async Task SafeApplyAsync(AccessibilitySettings s)
