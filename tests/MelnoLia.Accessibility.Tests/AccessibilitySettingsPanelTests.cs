@@ -21,6 +21,7 @@ public class AccessibilitySettingsPanelTests : HostContext
         var cut = Render<AccessibilitySettingsPanel>();
 
         Assert.Equal(new[] { "L", "High" }, cut.FindAll("button.on").Select(b => b.TextContent));
+        Assert.Equal(new[] { "L", "High" }, cut.FindAll("button[aria-pressed=true]").Select(b => b.TextContent));
         Assert.Equal("Tritanopia", cut.Find("select[aria-label='Colour-blind palette'] option[selected]").TextContent);
     }
 

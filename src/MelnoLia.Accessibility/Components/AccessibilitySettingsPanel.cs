@@ -33,7 +33,7 @@ public class AccessibilitySettingsPanel : ComponentBase
             builder.OpenElement(9, "button");
             builder.AddAttribute(10, "type", "button");
             builder.AddAttribute(11, "class", _s.TextScale == scale ? "on" : "");
-            builder.AddAttribute(12, "aria-pressed", _s.TextScale == scale);
+            builder.AddAttribute(12, "aria-pressed", _s.TextScale == scale ? "true" : "false");
             builder.AddAttribute(13, "onclick", EventCallback.Factory.Create<MouseEventArgs>(
                 this, () => Set(x => x.TextScale = scale)));
             builder.AddContent(14, label);
@@ -57,7 +57,7 @@ public class AccessibilitySettingsPanel : ComponentBase
             builder.OpenElement(23, "button");
             builder.AddAttribute(24, "type", "button");
             builder.AddAttribute(25, "class", _s.Contrast == lvl ? "on" : "");
-            builder.AddAttribute(26, "aria-pressed", _s.Contrast == lvl);
+            builder.AddAttribute(26, "aria-pressed", _s.Contrast == lvl ? "true" : "false");
             builder.AddAttribute(27, "onclick", EventCallback.Factory.Create<MouseEventArgs>(
                 this, () => Set(x => x.Contrast = lvl)));
             builder.AddContent(28, label);
