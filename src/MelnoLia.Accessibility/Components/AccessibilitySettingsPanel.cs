@@ -88,9 +88,9 @@ public class AccessibilitySettingsPanel : ComponentBase
         foreach (var p in Enum.GetValues<ColorBlindPalette>())
         {
             builder.OpenElement(46, "option");
-            builder.AddAttribute(47, "value", (object)p);
+            builder.AddAttribute(47, "value", p);
             builder.AddAttribute(48, "selected", _s.ColorBlindPalette == p);
-            builder.AddContent(49, (object)p);
+            builder.AddContent(49, p);
             builder.CloseElement();
         }
         builder.CloseElement();
@@ -106,9 +106,9 @@ public class AccessibilitySettingsPanel : ComponentBase
         foreach (var c in Enum.GetValues<CursorSize>())
         {
             builder.OpenElement(57, "option");
-            builder.AddAttribute(58, "value", (object)c);
+            builder.AddAttribute(58, "value", c);
             builder.AddAttribute(59, "selected", _s.CursorSize == c);
-            builder.AddContent(60, (object)c);
+            builder.AddContent(60, c);
             builder.CloseElement();
         }
         builder.CloseElement();
@@ -124,9 +124,9 @@ public class AccessibilitySettingsPanel : ComponentBase
         foreach (var v in Enum.GetValues<ScreenReaderVerbosity>())
         {
             builder.OpenElement(68, "option");
-            builder.AddAttribute(69, "value", (object)v);
+            builder.AddAttribute(69, "value", v);
             builder.AddAttribute(70, "selected", _s.ScreenReaderVerbosity == v);
-            builder.AddContent(71, (object)v);
+            builder.AddContent(71, v);
             builder.CloseElement();
         }
         builder.CloseElement();
@@ -161,7 +161,7 @@ public class AccessibilitySettingsPanel : ComponentBase
         builder.AddAttribute(8, "role", "switch");
         builder.AddAttribute(9, "aria-checked", value ? "true" : "false");
         builder.AddAttribute(10, "onclick",
-            Microsoft.AspNetCore.Components.EventCallback.Factory.Create(
+            EventCallback.Factory.Create(
                 this, () => Set(_ => setter(!value))));
         builder.CloseElement();
         builder.CloseElement();
