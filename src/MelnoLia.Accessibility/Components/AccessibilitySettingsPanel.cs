@@ -11,7 +11,7 @@ namespace MelnoLia.Accessibility.Components;
 public class AccessibilitySettingsPanel : ComponentBase
 {
     [Inject] private IAccessibilityService A11y { get; set; } = null!;
-    private AccessibilitySettings _s = new();
+    private AccessibilitySettings _settings = new();
     private bool _error;
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
@@ -32,8 +32,8 @@ public class AccessibilitySettingsPanel : ComponentBase
         {
             builder.OpenElement(9, "button");
             builder.AddAttribute(10, "type", "button");
-            builder.AddAttribute(11, "class", _s.TextScale == scale ? "on" : "");
-            builder.AddAttribute(12, "aria-pressed", _s.TextScale == scale ? "true" : "false");
+            builder.AddAttribute(11, "class", _settings.TextScale == scale ? "on" : "");
+            builder.AddAttribute(12, "aria-pressed", _settings.TextScale == scale ? "true" : "false");
             builder.AddAttribute(13, "onclick", EventCallback.Factory.Create<MouseEventArgs>(
                 this, () => Set(x => x.TextScale = scale)));
             builder.AddContent(14, label);
@@ -56,8 +56,8 @@ public class AccessibilitySettingsPanel : ComponentBase
         {
             builder.OpenElement(23, "button");
             builder.AddAttribute(24, "type", "button");
-            builder.AddAttribute(25, "class", _s.Contrast == lvl ? "on" : "");
-            builder.AddAttribute(26, "aria-pressed", _s.Contrast == lvl ? "true" : "false");
+            builder.AddAttribute(25, "class", _settings.Contrast == lvl ? "on" : "");
+            builder.AddAttribute(26, "aria-pressed", _settings.Contrast == lvl ? "true" : "false");
             builder.AddAttribute(27, "onclick", EventCallback.Factory.Create<MouseEventArgs>(
                 this, () => Set(x => x.Contrast = lvl)));
             builder.AddContent(28, label);
@@ -67,16 +67,16 @@ public class AccessibilitySettingsPanel : ComponentBase
         builder.CloseElement();
         builder.AddMarkupContent(29, "\n\n    ");
 
-        builder.AddContent(30, Toggle("Reduce motion", "toggle-motion", _s.ReduceMotion, v => _s.ReduceMotion = v));
+        builder.AddContent(30, Toggle("Reduce motion", "toggle-motion", _settings.ReduceMotion, v => _settings.ReduceMotion = v));
         builder.AddMarkupContent(31, "\n    ");
-        builder.AddContent(32, Toggle("Dyslexia-friendly font", "toggle-dyslexia", _s.DyslexiaFont, v => _s.DyslexiaFont = v));
+        builder.AddContent(32, Toggle("Dyslexia-friendly font", "toggle-dyslexia", _settings.DyslexiaFont, v => _settings.DyslexiaFont = v));
         builder.AddMarkupContent(33, "\n    ");
-        builder.AddContent(34, Toggle("Underline all links", "toggle-links", _s.UnderlineLinks, v => _s.UnderlineLinks = v));
+        builder.AddContent(34, Toggle("Underline all links", "toggle-links", _settings.UnderlineLinks, v => _settings.UnderlineLinks = v));
         builder.AddMarkupContent(35, "\n    ");
-        builder.AddContent(36, Toggle("Larger focus rings", "toggle-focus", _s.LargerFocusRings, v => _s.LargerFocusRings = v));
+        builder.AddContent(36, Toggle("Larger focus rings", "toggle-focus", _settings.LargerFocusRings, v => _settings.LargerFocusRings = v));
         builder.AddMarkupContent(37, "\n    ");
-        builder.AddContent(38, Toggle("Keyboard shortcut hints", "toggle-keyboard", _s.KeyboardHints,
-            v => _s.KeyboardHints = v));
+        builder.AddContent(38, Toggle("Keyboard shortcut hints", "toggle-keyboard", _settings.KeyboardHints,
+            v => _settings.KeyboardHints = v));
         builder.AddMarkupContent(39, "\n\n    ");
 
         builder.OpenElement(40, "div");
@@ -89,7 +89,7 @@ public class AccessibilitySettingsPanel : ComponentBase
         {
             builder.OpenElement(46, "option");
             builder.AddAttribute(47, "value", p);
-            builder.AddAttribute(48, "selected", _s.ColorBlindPalette == p);
+            builder.AddAttribute(48, "selected", _settings.ColorBlindPalette == p);
             builder.AddContent(49, p);
             builder.CloseElement();
         }
@@ -107,7 +107,7 @@ public class AccessibilitySettingsPanel : ComponentBase
         {
             builder.OpenElement(57, "option");
             builder.AddAttribute(58, "value", c);
-            builder.AddAttribute(59, "selected", _s.CursorSize == c);
+            builder.AddAttribute(59, "selected", _settings.CursorSize == c);
             builder.AddContent(60, c);
             builder.CloseElement();
         }
@@ -125,7 +125,7 @@ public class AccessibilitySettingsPanel : ComponentBase
         {
             builder.OpenElement(68, "option");
             builder.AddAttribute(69, "value", v);
-            builder.AddAttribute(70, "selected", _s.ScreenReaderVerbosity == v);
+            builder.AddAttribute(70, "selected", _settings.ScreenReaderVerbosity == v);
             builder.AddContent(71, v);
             builder.CloseElement();
         }
@@ -143,7 +143,7 @@ public class AccessibilitySettingsPanel : ComponentBase
 
     protected override void OnInitialized()
     {
-        _s = Clone(A11y.Current);
+        _settings = Clone(A11y.Current);
     }
 
     private RenderFragment Toggle(string label, string testId, bool value,
@@ -182,9 +182,9 @@ public class AccessibilitySettingsPanel : ComponentBase
     /// </summary>
     private async Task Set(Action<AccessibilitySettings> mutate)
     {
-        mutate(_s);
+        mutate(_settings);
         _error = false;
-        try { await A11y.SaveAsync(Clone(_s)); }
+        try { await A11y.SaveAsync(Clone(_settings)); }
         catch { _error = true; }
         StateHasChanged();
     }
